@@ -1,0 +1,16 @@
+using ElleLia.Core.Architecture.Logic;
+using ElleLia.VF.Fauna.Data;
+using UnityEngine;
+
+namespace ElleLia.VF.Fauna.Logic
+{
+    public class FaunaObjectInstaller : ObjectContainerInstaller
+    {
+        [SerializeField] private FaunaObjectConfigSO _config;
+
+        public override void Install()
+        {
+            var faunaObjectManager = new FaunaObjectManager(Container, _config);
+        }
+    }
+}
