@@ -21,7 +21,8 @@ namespace ElleLia.VF.Fauna.Logic
     /// Per-animal logic: tracks which predators it notices by sight or hearing, remembers attackers
     /// for a while and gives flee directions.
     /// </summary>
-    public class FaunaObjectManager : LogicManager<IObjectContainer>, IFaunaObjectManager
+    public class FaunaObjectManager : LogicManager<IObjectContainer>, IFaunaObjectManager, IInitializeElement,
+        IDisposeElement, ISwitchableElement
     {
         public event BoolDelegate OnCanBeDestroyed;
         

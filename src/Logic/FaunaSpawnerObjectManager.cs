@@ -90,8 +90,7 @@ namespace ElleLia.VF.Fauna.Logic
         }
 
         /// <summary>
-        /// Spawns only when the slot counts as free; note that a spawner that has never spawned
-        /// returns false here, since the free check needs an existing reference.
+        /// Spawns only when the slot counts as free.
         /// </summary>
         public bool TrySpawn()
         {
@@ -119,24 +118,27 @@ namespace ElleLia.VF.Fauna.Logic
         }
 
         /// <summary>
-        /// Frees the slot when the animal object is already destroyed, or when it is dead and its
-        /// fauna manager allows destruction, in which case it is destroyed here.
+        /// An empty slot is free. A taken one is freed when the animal object is already destroyed,
+        /// or when it is dead and its fauna manager allows destruction, in which case it is
+        /// destroyed here.
         /// </summary>
         private bool TryRespawn()
         {
-            if (_spawnedTargetManager != null)
+            if (_spawnedTargetManager == null)
             {
-                if (_spawnedTargetManager.Container.GameObject == null)
-                {
-                    return true;
-                }
+                return true;
+            }
 
-                if (_spawnedTargetManager.IsDead && FaunaContainer.GetElement<IFaunaObjectManager>(true)
-                        .CanBeDestroyed())
-                {
-                    UnityEngine.Object.Destroy(_spawnedTargetManager.Container.GameObject);
-                    return true;
-                }
+            if (_spawnedTargetManager.Container.GameObject == null)
+            {
+                return true;
+            }
+
+            if (_spawnedTargetManager.IsDead && FaunaContainer.GetElement<IFaunaObjectManager>(true)
+                    .CanBeDestroyed())
+            {
+                UnityEngine.Object.Destroy(_spawnedTargetManager.Container.GameObject);
+                return true;
             }
 
             return false;

@@ -126,8 +126,10 @@ namespace ElleLia.VF.Fauna.Logic
 			p_register.SubscribeRuntimeRegisterLoadCallback(timerRegisterGuid, timerRegister =>
 			{
 				// Replaces the timer built in the constructor with the saved one once its register
-				// loads.
+				// loads, and moves the spawn handler over to it.
+				_spawnTimer.OnComplete -= SpawnTimerCompletedHandler;
 				_spawnTimer = Timer.LoadAndCreate(timerRegister, this, Container.Scene);
+				_spawnTimer.OnComplete += SpawnTimerCompletedHandler;
 			});
 		}
 	}

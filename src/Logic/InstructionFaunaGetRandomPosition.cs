@@ -38,11 +38,10 @@ namespace ElleLia.VF.Fauna.Logic
 
 			double radius = _radius.Get(p_args);
 
-			// Each axis reads insideUnitCircle separately, so x and z come from two different
-			// random points; each offset stays within the radius, but together they can reach
-			// about radius times 1.41.
-			position.x += (float)radius * Random.insideUnitCircle.x;
-			position.z += (float)radius * Random.insideUnitCircle.y;
+			// One random point inside the unit circle, so the offset stays within the radius.
+			Vector2 offset = Random.insideUnitCircle;
+			position.x += (float)radius * offset.x;
+			position.z += (float)radius * offset.y;
 			// Height comes from the active terrain, so the point sits on the ground whatever the
 			// spawn height was.
 			position.y = Terrain.activeTerrain.SampleHeight(position);

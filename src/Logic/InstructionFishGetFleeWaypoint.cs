@@ -54,9 +54,9 @@ namespace ElleLia.VF.Fauna.Logic
 			foreach (var waypoint in availableWaypoints)
 			{
 				Vector3 waypointPosition = fishObjectManager.FishPool.transform.position + waypoint.LocalPosition;
-				// The Vector3s convert to Vector2, which keeps x and y and drops z, so this
-				// distance ignores z and includes height.
-				float distance = Vector2.Distance(predatorPosition, waypointPosition);
+				// Measured on the ground plane (x and z), so height does not count.
+				float distance = Vector2.Distance(new Vector2(predatorPosition.x, predatorPosition.z),
+					new Vector2(waypointPosition.x, waypointPosition.z));
 				sortedWaypoints.Add((waypoint, distance));
 			}
 
@@ -72,8 +72,9 @@ namespace ElleLia.VF.Fauna.Logic
 			Vector3 newPosition = selectedWaypoint.LocalPosition;
 			newPosition += fishObjectManager.FishPool.transform.position;
 			double radius = _radius.Get(p_args);
-			newPosition.x += (float)radius * UnityEngine.Random.insideUnitCircle.x;
-			newPosition.z += (float)radius * UnityEngine.Random.insideUnitCircle.y;
+			Vector2 offset = UnityEngine.Random.insideUnitCircle;
+			newPosition.x += (float)radius * offset.x;
+			newPosition.z += (float)radius * offset.y;
 			// The depth stays as it is, so only the horizontal target changes.
 			newPosition.y = objectContainer.GameObject.transform.position.y;
 			// The local position is stored, not the world one, to match the comparison made above.

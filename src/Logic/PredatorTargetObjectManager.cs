@@ -18,7 +18,7 @@ namespace ElleLia.VF.Fauna.Logic
 	/// and counts as dead.
 	/// </summary>
 	public class PredatorTargetObjectManager : LogicManager<IObjectContainer>,
-		IPredatorTargetObjectManager
+		IPredatorTargetObjectManager, IInitializeElement, IDisposeElement
 	{
 		public Transform DetectableTransform => Container.GameObject.transform;
 
