@@ -1,5 +1,4 @@
 using ElleLia.Core.Architecture.Data;
-using ElleLia.VF.Data;
 using ElleLia.VF.Optimization.Data;
 using ElleLia.VF.Optimization.Logic;
 using UnityEngine;

@@ -9,7 +9,6 @@ using ElleLia.VF.Combat.Logic;
 using ElleLia.VF.Fauna.Data;
 using ElleLia.VF.Movement.Data;
 using ElleLia.VF.Movement.Logic;
-using ElleLia.VF.Movement.Logic.States.Move;
 using GameCreator.Runtime.Behavior;
 using GameCreator.Runtime.Characters;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using System;
 using ElleLia.Core.Architecture.Data;
 using ElleLia.Core.Architecture.Logic;
-using ElleLia.Core.Input.Data;
 using ElleLia.Core.Input.Logic;
 using ElleLia.Helpers;
 using ElleLia.VF.Combat.Logic;

@@ -16,8 +16,6 @@ using ElleLia.VF.Combat.Logic;
 
 using ElleLia.VF.Fauna.Data;
 
-using ElleLia.VF.Fauna.Data.Configs;
-
 using ElleLia.VF.Movement.Data;
 
 using ElleLia.VF.Movement.Logic;

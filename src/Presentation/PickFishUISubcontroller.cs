@@ -1,5 +1,4 @@
 using ElleLia.Core.Architecture.Data;
-using ElleLia.Core.Localization.Data.LocaleString;
 using ElleLia.Core.UI.Data;
 using ElleLia.VF.Fauna.Logic;
 using ElleLia.VF.Interaction.Data;

@@ -1,0 +1,8 @@
+using ElleLia.Core.Architecture.Data;
+
+namespace ElleLia.VF.Items.Inventory.Equipment.Data
+{
+    public class EquipmentBonesDatabaseSO : DatabaseSO<EquipmentBoneDefinitionSO>
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace ElleLia.VF.Optimization.Data
+{
+    public class AiOptimizationConfigSO : OptimizationConfigSO
+    {
+    }
+}
