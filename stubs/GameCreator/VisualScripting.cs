@@ -14,8 +14,20 @@ namespace GameCreator.Runtime.VisualScripting
 
         protected static Task DefaultResult => Task.CompletedTask;
 
-        /// <summary>Runs the instruction; a null Task counts as done.</summary>
-        public Task Schedule(Args p_args) => Run(p_args) ?? Task.CompletedTask;
+        /// <summary>Runs the instruction; a null Task counts as done. Its awaits resume inline in Host.Step, as on Unity's main thread.</summary>
+        public Task Schedule(Args p_args)
+        {
+            var context = System.Threading.SynchronizationContext.Current;
+            System.Threading.SynchronizationContext.SetSynchronizationContext(null);
+            try
+            {
+                return Run(p_args) ?? Task.CompletedTask;
+            }
+            finally
+            {
+                System.Threading.SynchronizationContext.SetSynchronizationContext(context);
+            }
+        }
 
         protected abstract Task Run(Args p_args);
 
