@@ -32,6 +32,7 @@ namespace ElleLia.Example
             var player = s_scene.PlayerContainer;
             var inventory = player.GetElement<InventoryPlayerManager>();
             inventory.OnItemAdded += x => Print($"Inventory: + {x.Scheme.Data.Name}");
+            player.GetElement<ITarget>().OnHit += (_, x) => Print($"{x.Attacker.GameObject.name} hits the player for {x.Damage}");
 
             Print("Monday 08:00; the game clock runs an hour a second. Waiting for Tuesday...");
             FaunaScene.Step(16);
@@ -55,7 +56,6 @@ namespace ElleLia.Example
             Print($"The wolf hunts: {wolf.TargetsCount} target(s), the first is {wolf.CacheTargets[0].Container.GameObject.name}");
             FaunaScene.Run(new InstructionPredatorAttack(), s_scene.Wolf);
             s_scene.Wolf.GetComponentInChildren<Core.Animator.Logic.AnimatorEventsHandler>().OnAnimatorEvent("Bite");
-            Print($"The wolf bites the player: the player's HP are full: {player.GetElement<ITarget>().HasMaxHP}");
             s_scene.Player.transform.position = Vector3.zero;
 
             FaunaScene.Step(1.5f);
@@ -96,14 +96,20 @@ namespace ElleLia.Example
             attacker.Attack(FaunaScene.Container(prey).GetElement<ITarget>());
 
             var path = Path.Combine(Path.GetTempPath(), "fauna.save.json");
+            PrintSpawners();
             s_scene.Get<ISaveSceneManager>().Save(path);
             Print($"Saved to {path}; loading it into a fresh scene");
             s_scene = FaunaScene.Build();
             s_scene.Get<ISaveSceneManager>().Load(path);
+            PrintSpawners();
+        }
+
+        private static void PrintSpawners()
+        {
             foreach (var spawner in s_scene.DeerSpawners)
             {
                 var link = FaunaScene.Container(spawner).GetElement<IFaunaSpawnerObjectManager>().FaunaContainer;
-                Print($"{spawner.name} holds {(link != null ? link.GameObject.name + " " + link.Guid : "nothing")}");
+                Print($"{spawner.name} holds {(link != null ? $"{link.GameObject.name} {link.Guid}" : "nothing")}");
             }
         }
 
