@@ -57,11 +57,6 @@ namespace GameCreator.Runtime.Common
         public static PropertyGetGameObject Create() => new(PropertyGetGameObject.Source.Player);
     }
 
-    public static class GetGameObjectInstance
-    {
-        public static PropertyGetGameObject Create(GameObject p_instance) => new(PropertyGetGameObject.Source.Instance, p_instance);
-    }
-
     /// <summary>A value: a constant for PropertyGet*, a variable that Set writes for PropertySet*.</summary>
     [Serializable]
     public class PropertyValue<T>(T p_value = default)

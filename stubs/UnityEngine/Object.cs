@@ -12,13 +12,10 @@ namespace UnityEngine;
 public class Object
 {
     internal const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-    private static int s_nextId;
-    private readonly int _id = ++s_nextId;
     private string _name = "";
     internal bool _destroyed;
 
     public virtual string name { get => _name; set => _name = value; }
-    public int GetInstanceID() => _id;
     public override string ToString() => $"{name} ({GetType().Name})";
 
     public static implicit operator bool(Object p_object) => p_object is { _destroyed: false };
@@ -186,7 +183,6 @@ public sealed class GameObject : Object
     public T[] GetComponentsInChildren<T>(bool p_includeInactive = false) => Descend(p_includeInactive).SelectMany(g => g._components).OfType<T>().ToArray();
     public bool CompareTag(string p_tag) => tag == p_tag;
     public static GameObject FindWithTag(string p_tag) => s_all.FirstOrDefault(g => g.tag == p_tag && g.Live);
-    public static GameObject FindGameObjectWithTag(string p_tag) => FindWithTag(p_tag);
 
     private IEnumerable<GameObject> Descend(bool p_includeInactive) => p_includeInactive || activeInHierarchy
         ? transform._children.SelectMany(t => t.gameObject.Descend(p_includeInactive)).Prepend(this) : [];
@@ -313,7 +309,6 @@ public class Behaviour : Component
         }
     }
 
-    public bool isActiveAndEnabled => _on;
     internal override bool IsEnabled => _enabled;
 }
 
@@ -374,7 +369,6 @@ public class Transform : Component
     public Vector3 InverseTransformPoint(Vector3 p_point) =>
         Divide(Quaternion.Inverse(localRotation) * ((_parent?.InverseTransformPoint(p_point) ?? p_point) - localPosition), localScale);
 
-    public Vector3 TransformDirection(Vector3 p_direction) => rotation * p_direction;
     public Vector3 InverseTransformDirection(Vector3 p_direction) => Quaternion.Inverse(rotation) * p_direction;
 
     public void SetLocalPositionAndRotation(Vector3 p_position, Quaternion p_rotation)

@@ -28,7 +28,7 @@ namespace ElleLia.VF.DateTime.Logic
 
         public Timer CreateTimer(float p_minutes, object p_owner)
         {
-            var timer = new Timer(p_minutes, p_owner);
+            var timer = new Timer(p_minutes);
             _timers.Add(timer);
             return timer;
         }

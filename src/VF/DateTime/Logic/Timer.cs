@@ -9,9 +9,8 @@ namespace ElleLia.VF.DateTime.Logic
     {
         public event Action OnComplete;
         public float RemainingMinutes { get; private set; }
-        public object Owner { get; }
 
-        internal Timer(float p_minutes, object p_owner) => (RemainingMinutes, Owner) = (p_minutes, p_owner);
+        internal Timer(float p_minutes) => RemainingMinutes = p_minutes;
 
         internal bool Tick(float p_minutes)
         {

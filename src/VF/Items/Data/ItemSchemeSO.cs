@@ -22,7 +22,6 @@ namespace ElleLia.VF.Items.Data
 
         public ItemData Data => _data;
         public ItemCategorySO Category => _category;
-        public GameObject EquipPrefab => _equipPrefab;
 
         public Item CreateEntityInstance(ISceneContainer p_scene)
         {
