@@ -44,16 +44,21 @@ namespace ElleLia.VF.Combat.Logic
 
         public bool Attack(ITarget p_target)
         {
-            return CanAttack && Hit(p_target, _equipment.GetHandSlot().ItemStack?.Item, null);
+            return Hit(p_target, _equipment.GetHandSlot().ItemStack?.Item, null);
         }
 
         public bool Throw(Projectile p_projectile, ITarget p_target)
         {
-            return CanAttack && Hit(p_target, p_projectile.PickableItemScheme.CreateEntityInstance(Container.Scene), p_projectile);
+            return Hit(p_target, p_projectile.PickableItemScheme.CreateEntityInstance(Container.Scene), p_projectile);
         }
 
         private bool Hit(ITarget p_target, Item p_item, Projectile p_projectile)
         {
+            if (!CanAttack)
+            {
+                return false;
+            }
+
             p_target.Hit(new HitArgs(Container, _damage, p_item, p_projectile));
             return true;
         }
