@@ -67,13 +67,25 @@ namespace ElleLia.Tests
             scene.Wolf.transform.position = new Vector3(-30, 0, 0);
             deer.transform.rotation = Quaternion.Euler(0, 180, 0);
             Step(0.5f);
-            Assert.Equal(2, fauna.PredatorsCount);
+            Assert.Equal(1, fauna.PredatorsCount);
 
             deer.transform.rotation = Quaternion.identity;
             scene.Player.transform.position = new Vector3(0, 0, 3);
             Step(0.5f);
-            Assert.Equal(2, fauna.PredatorsCount);
+            Assert.Equal(1, fauna.PredatorsCount);
             scene.PlayerContainer.GetElement<IMovementPlayerManager>().Type = MoveType.Sprint;
+            Step(0.5f);
+            Assert.Equal(1, fauna.PredatorsCount);
+            scene.PlayerContainer.GetElement<IMovementPlayerManager>().Type = MoveType.Crouching;
+            Step(0.5f);
+            Assert.Equal(0, fauna.PredatorsCount);
+            scene.Player.transform.position = new Vector3(0, 0, 12);
+            Step(0.5f);
+            Assert.Equal(1, fauna.PredatorsCount);
+            scene.Player.transform.position = new Vector3(0, 0, 13.5f);
+            Step(0.5f);
+            Assert.Equal(0, fauna.PredatorsCount);
+            scene.Player.transform.position = new Vector3(3, 0, 8);
             Step(0.5f);
             Assert.Equal(0, fauna.PredatorsCount);
 
@@ -81,7 +93,7 @@ namespace ElleLia.Tests
             var deer2 = Spawn(scene, scene.DeerPrefab, new Vector3(10, 0, 0));
             scene.Wolf.transform.position = new Vector3(10, 0, 4);
             Step(0.5f);
-            Assert.Equal(2, M<FaunaObjectManager>(deer2).PredatorsCount);
+            Assert.Equal(1, M<FaunaObjectManager>(deer2).PredatorsCount);
             Assert.Equal(0, M<FaunaObjectManager>(fish).PredatorsCount);
         }
 
@@ -267,7 +279,7 @@ namespace ElleLia.Tests
             var scene = Build();
             var deer = Spawn(scene, scene.DeerPrefab, new Vector3(0, 0, 5), 180);
             Step(0.5f);
-            Assert.Equal(2, M<FaunaObjectManager>(deer).PredatorsCount);
+            Assert.Equal(1, M<FaunaObjectManager>(deer).PredatorsCount);
 
             var wolf = M<PredatorObjectManager>(scene.Wolf);
             scene.Wolf.transform.position = new Vector3(0, 0, -10);

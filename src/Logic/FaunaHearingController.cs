@@ -19,8 +19,7 @@ namespace ElleLia.VF.Fauna.Logic
         }
     
         /// <summary>
-        /// A true flag means the sound is never heard; the fauna manager passes its running flag
-        /// here.
+        /// A crouching predator is never heard.
         /// </summary>
         public bool IsHeard(Vector3 p_position, bool p_isCrouching = false)
         {

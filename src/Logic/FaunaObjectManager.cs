@@ -139,8 +139,6 @@ namespace ElleLia.VF.Fauna.Logic
                 if (!EnableSearchForPredators)
                     return;
 
-                // The close and distant passes append to the same list, so a predator inside both
-                // ranges may be listed twice.
                 _cachePredators.Clear();
                 
                 UpdatePredators(_sensesManager.SightController.CloseSightRange,
@@ -209,14 +207,17 @@ namespace ElleLia.VF.Fauna.Logic
             
             foreach (var predator in predators)
             {
+                if (_cachePredators.Contains(predator))
+                    continue;
+
                 var predatorPosition = predator.DetectableTransform.position;
-                bool isRunning = false;
+                bool isCrouching = false;
 
                 // Check if player is predator
                 if (predator.DetectableTransform.gameObject.CompareTag("Player"))
                 {
-                    // Sprinting is passed on as the running flag to both sight and hearing checks.
-                    isRunning = predator.Container.GetElement<IMovementPlayerManager>().Type == MoveType.Sprint;
+                    // Crouching is passed on to both sight and hearing checks.
+                    isCrouching = predator.Container.GetElement<IMovementPlayerManager>().Type == MoveType.Crouching;
                 }
                 else
                 {
@@ -252,8 +253,8 @@ namespace ElleLia.VF.Fauna.Logic
                     continue;
                 }
                 
-                bool isSeen = _sensesManager.SightController.IsSeen(predatorPosition, p_sightRange, p_crouchSightRange, isRunning);
-                bool isHeard = _sensesManager.HearingController.IsHeard(predatorPosition, isRunning);
+                bool isSeen = _sensesManager.SightController.IsSeen(predatorPosition, p_sightRange, p_crouchSightRange, isCrouching);
+                bool isHeard = _sensesManager.HearingController.IsHeard(predatorPosition, isCrouching);
                
                 if (isSeen || isHeard)
                 {

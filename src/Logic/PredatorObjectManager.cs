@@ -219,16 +219,16 @@ namespace ElleLia.VF.Fauna.Logic
 
 				var targetPosition = target.DetectableTransform.position;
 
-				bool isMoving = false;
-				// Only a tagged player has a movement state; other targets count as still.
+				bool isCrouching = false;
+				// Only a tagged player has a movement state; other targets count as standing.
 				if (target.DetectableTransform.gameObject.CompareTag("Player"))
 				{
 					var playerMovement = target.Container.GetElement<IMovementPlayerManager>().Type;
-					isMoving = playerMovement == MoveType.Walking;
+					isCrouching = playerMovement == MoveType.Crouching;
 				}
 
-				var seen = _faunaSensesManager.SightController.IsDistantSeen(targetPosition, isMoving);
-				var heard = _faunaSensesManager.HearingController.IsHeard(targetPosition, isMoving);
+				var seen = _faunaSensesManager.SightController.IsDistantSeen(targetPosition, isCrouching);
+				var heard = _faunaSensesManager.HearingController.IsHeard(targetPosition, isCrouching);
 
 				// Either sense alone is enough to keep a target.
 				if (seen || heard)
