@@ -22,6 +22,9 @@ namespace ElleLia.Tests
 
         private static int Spawned(FaunaScene p_scene) => p_scene.DeerSpawners.Count(x => Spawner(x).IsSpawned);
 
+        private static int Living(FaunaScene p_scene) => p_scene.Get<IFaunaSceneManager>().FaunaObjects
+            .Count(x => x.Config == p_scene.DeerConfig && !x.Container.GetElement<ITarget>().IsDead);
+
         private static void Kill(GameObject p_animal, IObjectContainer p_attacker = null) => FaunaScene.Container(p_animal).GetElement<ITarget>().Hit(new HitArgs(p_attacker, 1000));
 
         private static ConstructionObjectManager Hut(Vector3 p_position, ConstructionState p_state)
@@ -66,7 +69,7 @@ namespace ElleLia.Tests
             FaunaScene.Step(0.5f);
         }
 
-        /// <summary>Job 2: Tuesday spawns two deer from three spawners of limit 2; Monday and Wednesday nothing; a dead deer goes next Tuesday.</summary>
+        /// <summary>Job 2: Tuesday spawns two deer from three spawners of limit 2; Monday and Wednesday nothing; next Tuesday removes the dead deer and refills the herd.</summary>
         [Fact]
         public void ActivationDay_SpawnsUpToLimitOnlyOnActivationDays()
         {
@@ -78,13 +81,16 @@ namespace ElleLia.Tests
             var deer = scene.Get<IFaunaSceneManager>().FaunaObjects.Where(x => x.Config == scene.DeerConfig).ToList();
             Assert.Equal(2, deer.Count);
 
-            var dead = deer[0].Container.GameObject;
-            Kill(dead);
+            var dead = deer.Select(x => x.Container.GameObject).ToList();
+            dead.ForEach(x => Kill(x));
             FaunaScene.Step(24);
-            Assert.True(dead != null);
+            Assert.True(dead[0] != null);
             Assert.Equal(2, Spawned(scene));
             FaunaScene.Step(144, 1);
-            Assert.True(dead == null);
+            Assert.True(dead.All(x => x == null));
+            Assert.Equal(2, Living(scene));
+            FaunaScene.Step(168, 1);
+            Assert.Equal(2, Living(scene));
         }
 
         /// <summary>On an activation day a dead deer is removed only when its manager allows it.</summary>
@@ -102,6 +108,7 @@ namespace ElleLia.Tests
             FaunaScene.Step(24);
             Assert.True(allowed == null);
             Assert.True(kept != null);
+            Assert.Equal(2, Living(scene));
         }
 
         /// <summary>Job 3: a settled construction in reach blocks the spawner, which Tuesday skips; a Placing one blocks once settled.</summary>

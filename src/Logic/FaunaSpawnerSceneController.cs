@@ -89,7 +89,8 @@ namespace ElleLia.VF.Fauna.Logic
                     faunaInArea.Add(faunaConfig, 0);
                 }
 
-                if (spawner.IsSpawned)
+                if (spawner.IsSpawned && spawner.FaunaContainer.GameObject != null &&
+                    !spawner.FaunaContainer.GetElement<ITarget>(true).IsDead)
                 {
                     faunaInArea[faunaConfig]++;
                 }
