@@ -109,7 +109,7 @@ namespace ElleLia.Example
             foreach (var spawner in s_scene.DeerSpawners)
             {
                 var link = FaunaScene.Container(spawner).GetElement<IFaunaSpawnerObjectManager>().FaunaContainer;
-                Print($"{spawner.name} holds {(link != null ? $"{link.GameObject.name} {link.Guid}" : "nothing")}");
+                Print($"{spawner.name} holds {(link != null ? $"{link.GameObject.name} {link.Guid}, dead: {link.GetElement<ITarget>().IsDead}" : "nothing")}");
             }
         }
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using ElleLia.Core.Architecture.Data;
+using ElleLia.Core.Identification.Logic;
 using ElleLia.Core.Save.Logic;
 using ElleLia.Example;
 using ElleLia.VF.Combat.Data;
@@ -11,6 +12,7 @@ using ElleLia.VF.Construction.Logic;
 using ElleLia.VF.DateTime.Data;
 using ElleLia.VF.Fauna.Logic;
 using ElleLia.VF.Save.Logic;
+using GameCreator.Runtime.Common;
 using UnityEngine;
 using Xunit;
 
@@ -147,7 +149,7 @@ namespace ElleLia.Tests
             Assert.False(spawner.IsBlocked);
         }
 
-        /// <summary>Job 4: spawners saved with their deer, loaded into a fresh scene, link the re-created deer.</summary>
+        /// <summary>Job 4: spawners saved with their deer, loaded into a fresh scene, link the re-created deer, dead or wounded as saved.</summary>
         [Fact]
         public void SpawnerLink_RestoredOnLoad()
         {
@@ -155,6 +157,9 @@ namespace ElleLia.Tests
             var scene = FaunaScene.Build();
             FaunaScene.Step(17);
             var saved = scene.DeerSpawners.Select(x => Spawner(x).FaunaContainer?.Guid).ToList();
+            var deer = scene.Get<IFaunaSceneManager>().FaunaObjects.Where(x => x.Config == scene.DeerConfig).Select(x => x.Container).ToList();
+            Kill(deer[0].GameObject);
+            deer[1].GetElement<ITarget>().Hit(new HitArgs(scene.PlayerContainer, 50));
             scene.Get<ISaveSceneManager>().Save(path);
 
             scene = FaunaScene.Build();
@@ -164,6 +169,15 @@ namespace ElleLia.Tests
             {
                 Assert.Equal(spawner.transform, Spawner(spawner).FaunaContainer.GameObject.transform.parent);
             }
+
+            var guids = scene.Get<IGuidSceneManager>();
+            var (dead, wounded) = (guids.ResolveGuid(deer[0].Guid).GameObject, guids.ResolveGuid(deer[1].Guid).GetElement<ITarget>());
+            Assert.True(new ConditionFaunaIsDead().Check(new Args(dead)));
+            FaunaScene.Step(16);
+            Assert.True(dead == null);
+            Assert.False(wounded.HasMaxHP || wounded.IsDead);
+            wounded.Hit(new HitArgs(scene.PlayerContainer, 50));
+            Assert.True(wounded.IsDead);
         }
 
         /// <summary>A link to a deer that appears after the spawner loads is made then; a link to an object with no ITarget is logged.</summary>
