@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using ElleLia.Core.Input.Logic;
+using ElleLia.Core.UI.Logic;
 using ElleLia.VF.Combat.Logic;
 using ElleLia.VF.DateTime.Logic;
 using ElleLia.VF.Fauna.Logic;
@@ -61,7 +62,8 @@ namespace ElleLia.Example
             FaunaScene.Step(1.5f);
             Print($"Fish in the pool: {s_scene.FishSpawner.transform.childCount}");
 
-            Print("The player takes a spear, walks to the pool and spears a fish");
+            var hud = s_scene.Get<IUiSceneManager>().Controllers[0];
+            Print($"The player takes a spear, walks to the pool and spears a fish; the fishing HUD shows: {hud.IsShown}");
             inventory.Add(s_scene.Spear.CreateEntityInstance(s_scene.Root), out var spear);
             player.GetElement<IEquipmentPlayerManager>().Equip(spear);
             var first = s_scene.FishSpawner.transform.GetChild(0).gameObject;
@@ -69,13 +71,13 @@ namespace ElleLia.Example
             var attacker = player.GetElement<IAttackerPlayer>();
             attacker.Attack(FaunaScene.Container(first).GetElement<ITarget>());
             FaunaScene.Step(0.2f);
-            Print($"The fish sits on the spear; the player can attack: {attacker.CanAttack}");
+            Print($"The fish sits on the spear; the player can attack: {attacker.CanAttack}; the fishing HUD shows: {hud.IsShown}");
             var hold = s_scene.Get<IInputSceneManager>().GameplayInputLayout.HoldInteraction.Action;
             hold.SetPressed(true);
             FaunaScene.Step(1.2f);
             hold.SetPressed(false);
             FaunaScene.Step(0.1f);
-            Print($"Held F: the player can attack: {attacker.CanAttack}");
+            Print($"Held F: the player can attack: {attacker.CanAttack}; the fishing HUD shows: {hud.IsShown}");
 
             var second = s_scene.FishSpawner.transform.GetChild(0).gameObject;
             var thrown = Object.Instantiate(s_scene.SpearPrefab, second.transform);

@@ -323,11 +323,15 @@ namespace ElleLia.Tests
             Assert.False(deerFauna.EnableSearchForPredators || wolf.EnableSearchForTargets);
         }
 
-        // Job 13: 20 birds at a curve value of 0.5 show 10 with no config and 8 with a multiplier of 0.8.
+        // Job 13: 20 birds show 20 at a curve value of 1 from the start; at 0.5 they show 10 with no config and 8 with a multiplier of 0.8.
         [Fact]
         public void FlockSizeFollowsTimeAndDistance()
         {
             var scene = Build();
+            EnviroSkyMgr.instance.Time.solarTime = 1;
+            Step(0.2f);
+            Assert.Equal(20, scene.Flock.transform.childCount);
+            EnviroSkyMgr.instance.Time.solarTime = 0.5f;
             Step(0.2f);
             Assert.Equal(10, scene.Flock.transform.childCount);
             scene.Flock.transform.position = new Vector3(0, 10, -80);

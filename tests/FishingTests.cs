@@ -162,6 +162,7 @@ namespace ElleLia.Tests
             var element = hud.PanelReferences.PanelElements[1];
             var canvas = element.GetReference<CanvasGroup>("Progress_Canvas");
             var bar = element.GetReference<Image>("Progress");
+            Assert.False(hud.IsShown);
             Spear(fish[0]);
             Assert.True(hud.IsShown);
             Assert.Equal((0f, 0f), (canvas.alpha, bar.fillAmount));

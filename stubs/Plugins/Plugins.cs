@@ -7,6 +7,9 @@ public class FlockController : MonoBehaviour
 {
     public int _childAmount;
 
+    /// <summary>The flock creates its _childAmount birds when it starts.</summary>
+    private void Start() => UpdateChildAmount();
+
     /// <summary>Creates or destroys child birds until there are _childAmount of them.</summary>
     public void UpdateChildAmount()
     {

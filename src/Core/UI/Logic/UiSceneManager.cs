@@ -10,7 +10,7 @@ namespace ElleLia.Core.UI.Logic
         IReadOnlyList<PanelController> Controllers { get; }
     }
 
-    /// <summary>Makes and starts the panels' controllers on its first tick; updates them every tick.</summary>
+    /// <summary>Makes the panels' controllers on its first tick and starts them with their panels hidden; updates them every tick.</summary>
     public class UiSceneManager : LogicManager<ISceneContainer>, IUiSceneManager, ITickElement
     {
         private readonly List<PanelController> _controllers = new();
@@ -32,6 +32,7 @@ namespace ElleLia.Core.UI.Logic
                     var data = new PanelControllerBaseData { SceneContainer = Container, PanelReferences = references };
                     var controller = references.Scheme.CreatePanelController(ref data);
                     _controllers.Add(controller);
+                    references.gameObject.SetActive(false);
                     controller.OnStart();
                 }
             }
