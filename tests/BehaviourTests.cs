@@ -126,23 +126,24 @@ namespace ElleLia.Tests
             Run(average, deer, "_character", GetGameObjectSelf.Create(), "_save", save);
             Near(new Vector3(2, 1.5f, 3), save.Get(null));
             deer.transform.position = new Vector3(100, 0, 0);
-            Run(average, deer);
+            Assert.True(Run(average, deer).IsCompletedSuccessfully);
             Near(new Vector3(2, 1.5f, 3), save.Get(null));
             Near(Vector3.zero, direction.Get(new Args(deer)));
         }
 
-        // Job 7: random points stay within the radius of the spawn position, on the terrain; the spawn is retaken on enable.
+        // Job 7: random points stay within the radius of the spawn position, on the raised terrain; the spawn is retaken on enable.
         [Fact]
         public void FaunaWandersAroundSpawn()
         {
             var scene = Build();
+            Terrain.activeTerrain.transform.position = new Vector3(0, 1.5f, 0);
             var spawn = new Vector3(10, 2, 10);
             var deer = Spawn(scene, scene.DeerPrefab, spawn);
             var save = new PropertySetVector3();
             var random = Set(new InstructionFaunaGetRandomPosition(), "_character", GetGameObjectSelf.Create(), "_radius", new PropertyGetInteger(5), "_save", save);
             var points = Enumerable.Range(0, 40).Select(_ => { random.Schedule(new Args(deer)); return save.Get(null); }).ToList();
             Assert.All(points, p => Assert.InRange(Vector2.Distance(new Vector2(p.x, p.z), new Vector2(10, 10)), 0f, 5f));
-            Assert.All(points, p => Assert.Equal(0f, p.y));
+            Assert.All(points, p => Assert.Equal(1.5f, p.y));
             Assert.True(points.Distinct().Count() > 30);
 
             var spawnPosition = new PropertyFaunaGetSpawnPosition();
@@ -153,27 +154,28 @@ namespace ElleLia.Tests
             Assert.Equal(new Vector3(20, 0, 20), spawnPosition.Get(new Args(deer)));
         }
 
-        // Error path: instructions on an object with no fauna or fish manager write zero or its own position.
+        // Error path: instructions on an object with no fauna or fish manager write zero or its own position, and finish.
         [Fact]
-        public void InstructionsWithoutManagerWriteDefaults()
+        public async System.Threading.Tasks.Task InstructionsWithoutManagerWriteDefaults()
         {
             var scene = Build();
             var player = scene.Player;
             player.transform.position = new Vector3(3, 0, 4);
             var save = new PropertySetVector3();
             save.Set(Vector3.one, null);
-            Run(new InstructionFaunaGetRandomPosition(), player, "_radius", new PropertyGetInteger(5), "_save", save);
+            await Run(new InstructionFaunaGetRandomPosition(), player, "_radius", new PropertyGetInteger(5), "_save", save);
             Assert.Equal(Vector3.zero, save.Get(null));
             save.Set(Vector3.one, null);
-            Run(new InstructionFishGetRandomWaypoint(), player, "_save", save);
+            await Run(new InstructionFishGetRandomWaypoint(), player, "_save", save);
             Assert.Equal(Vector3.zero, save.Get(null));
-            Run(new InstructionFishGetFleeWaypoint(), player, "_save", save);
+            await Run(new InstructionFishGetFleeWaypoint(), player, "_save", save);
             Assert.Equal(new Vector3(3, 0, 4), save.Get(null));
             Assert.Equal(Vector3.zero, new PropertyFaunaGetSpawnPosition().Get(new Args(player)));
             Assert.Equal(Vector3.zero, new PropertyFishDeltaDistanceToWater().Get(new Args(player)));
             save.Set(Vector3.one, null);
-            Run(new InstructionFaunaGetAveragePredatorsPosition(), player, "_save", save);
+            await Run(new InstructionFaunaGetAveragePredatorsPosition(), player, "_save", save);
             Assert.Equal(Vector3.one, save.Get(null));
+            await Run(new InstructionFishUpdateSpeed(), player);
         }
 
         // Job 8: a killed deer reads dead and stops its processor and navigation, unless its config says otherwise.
@@ -220,7 +222,7 @@ namespace ElleLia.Tests
             Assert.Equal(Quaternion.identity, yaw.Get(new Args(wolf)));
         }
 
-        // Job 10: the attack runs its actions; the bite event damages the target in the cone; no attack during the cooldown.
+        // Job 10: with no target the attack does nothing; it runs its actions; the bite event damages the target in the cone; no attack during the cooldown.
         [Fact]
         public void PredatorAttacks()
         {
@@ -228,6 +230,7 @@ namespace ElleLia.Tests
             var wolf = scene.Wolf;
             var player = scene.PlayerContainer.GetElement<ITarget>();
             var bite = wolf.GetComponentInChildren<AnimatorEventsHandler>();
+            Assert.True(Run(new InstructionPredatorAttack(), wolf).IsCompletedSuccessfully);
             scene.Player.transform.position = wolf.transform.position + new Vector3(0, 0, 2);
             Step(0.3f);
             var save = new PropertySetGameObject();
@@ -295,7 +298,7 @@ namespace ElleLia.Tests
             Assert.Equal(0, M<FaunaObjectManager>(deer).PredatorsCount);
         }
 
-        // Job 12: near and far configs set the tick time and the searches of a deer, a fish and the wolf.
+        // Job 12: near and far configs set the tick time and the searches of a deer, a fish and the wolf; an object with no fauna manager is left alone.
         [Fact]
         public void AiOptimizationByDistance()
         {
@@ -321,6 +324,10 @@ namespace ElleLia.Tests
             Assert.Equal(0.5f, F<float>(M<FaunaObjectManager>(fish), "_tickTime"));
             Assert.Equal(1f, F<float>(M<FaunaObjectManager>(scene.Wolf), "_tickTime"));
             Assert.False(deerFauna.EnableSearchForPredators || wolf.EnableSearchForTargets);
+
+            var bare = Place("Bare", Vector3.zero, "6f1d3c1e-0000-4000-8000-000000000050");
+            Add<FaunaAiOptimizationObjectInstaller>(bare);
+            bare.SetActive(true);
         }
 
         // Job 13: 20 birds show 20 at a curve value of 1 from the start; at 0.5 they show 10 with no config and 8 with a multiplier of 0.8.
@@ -384,6 +391,9 @@ namespace ElleLia.Tests
             Assert.Equal(40.704f, fish.transform.position.z, 4);
             Step(3.5f);
             Assert.Equal(new Vector3(0.5f, -1, 45.5f), fish.transform.position);
+            driver.AddPosition(Vector3.up);
+            Step(0.1f);
+            Assert.Equal(new Vector3(0.5f, 0, 45.5f), fish.transform.position);
 
             Run(new InstructionFishUpdateSpeed(), fish, "_condition", new PropertyGetBool(true));
             Assert.True(driver.IsFleeing);

@@ -96,6 +96,24 @@ namespace ElleLia.Tests
             Assert.False(Equipment.GetSecondHandSlot().HasItem);
         }
 
+        // Error path: a full inventory takes no placeholder, so the fish leaves the spear at once and the next one sits on it.
+        [Fact]
+        public void SpearFishing_FullInventoryFreesTheSpear()
+        {
+            var fish = Begin();
+            for (int i = Inventory.Stacks.Count; i < 20; i++)
+            {
+                Inventory.Add(_scene.Fish);
+            }
+
+            Spear(fish[0]);
+            Assert.False(Fishing.HasFishOnSpear);
+            Assert.True(Attacker.CanAttack);
+            Inventory.Remove(Inventory.Stacks[19]);
+            Spear(fish[1]);
+            Assert.True(Fishing.HasFishOnSpear);
+        }
+
         [Fact]
         public void PickFish_ThrownSpearKillMakesFishPickable()
         {

@@ -30,7 +30,8 @@ namespace ElleLia.VF.Fauna.Logic
 
 			// FaunaTicksPerSecond 4 gives a tick time of 0.25 seconds.
 			_faunaObjectManager?.SetTickTime(1 / p_config.FaunaTicksPerSecond);
-			_faunaObjectManager.EnableSearchForPredators = !p_config.DisableSearchingForPredators;
+			if (_faunaObjectManager != null)
+				_faunaObjectManager.EnableSearchForPredators = !p_config.DisableSearchingForPredators;
 		}
 	}
 }

@@ -88,7 +88,7 @@ namespace ElleLia.VF.Fauna.Logic
 				// Height comes from the spawner plus FishYPosition, not from the waypoint.
 				spawnTarget.y = Container.GameObject.transform.position.y + _data.FishYPosition;
 
-				var fishPrefab = _data.FishPrefabs[new System.Random().Next() % _data.FishPrefabs.Length];
+				var fishPrefab = _data.FishPrefabs[UnityEngine.Random.Range(0, _data.FishPrefabs.Length)];
 				var installer = Container.Scene.InstantiatePrefabForComponent<ObjectInstaller>(fishPrefab, spawnTarget, Quaternion.identity, Container.GameObject.transform);
 				var fishContainer = installer.ObjectContainer;
 

@@ -62,10 +62,6 @@ namespace ElleLia.VF.Fauna.Logic
                 _firstEquipFish = false;
                 Container.Scene.GetElement<Tutorial.Notes.Logic.ITutorialNotesSceneManager>(true).CreateNote(_takingFishFromSpearNote);
             }
-            
-            // This is assigned before the spear check, so HasFishOnSpear is already true even on
-            // the early-return paths below.
-            _fishOnSpearManager = p_fish;
 
             EquipmentSlot handSlot = _equipmentManager.GetHandSlot();
             if (handSlot.ItemStack.Item.ItemCategory != p_fish.Data.SpearCategory)
@@ -74,12 +70,15 @@ namespace ElleLia.VF.Fauna.Logic
                 return;
             }
             
+            _fishOnSpearManager = p_fish;
+
             BlockPlayerSpear(true);
             // If equipping the placeholder fails, the fish has already been added straight to the
-            // inventory, so only the block is lifted here.
+            // inventory, so the block is lifted and the spear is free again.
             if (!TryEquipFish())
             {
                 BlockPlayerSpear(false);
+                _fishOnSpearManager = null;
                 return;
             }
 
@@ -169,6 +168,7 @@ namespace ElleLia.VF.Fauna.Logic
             if (!_inventoryManager.AddWithGuid(_tempFishItemStack))
             {
                 _inventoryManager.UnmuteNotifications();
+                UnityEngine.Object.Destroy(emptyPrefab);
                 Debug.LogError("Failed to add fake temp fish item. Fish will be added directly to inventory!");
                 _inventoryManager.Add(_fishOnSpearManager.Data.ItemScheme);
                 return false;
@@ -189,6 +189,8 @@ namespace ElleLia.VF.Fauna.Logic
             
             if (!_equipmentManager.ForceEquipToSlot(_tempFishItemStack, fishCategory, secondaryHandSlot))
             {
+                UnityEngine.Object.Destroy(emptyPrefab);
+                UnityEngine.Object.Destroy(fishCategory);
                 Debug.LogError("Failed to directly equip fake fish slot. Fish will be added directly to inventory!");
                 _inventoryManager.Remove(_tempFishItemStack);
                 _inventoryManager.Add(_fishOnSpearManager.Data.ItemScheme);
@@ -218,6 +220,7 @@ namespace ElleLia.VF.Fauna.Logic
             BlockPlayerSpear(false);
             AddFishToInventory();
             
+            _inputSceneManager.GameplayInputLayout.HoldInteraction.OnPerformed -= UnEquipAndAddToInventory;
             _equipmentManager.OnUnequipped -= UnequipFishHandle;
             _fishOnSpearManager = null;
             OnToggledFishOnSpear?.Invoke(false);

@@ -28,12 +28,12 @@ namespace ElleLia.VF.Fauna.Logic
 		protected override Task Run(Args p_args)
 		{
 			IFaunaObjectManager faunaObjectManager = _character.GetContainer(p_args).GetElement<IFaunaObjectManager>();
-			if (faunaObjectManager == null) return null;
+			if (faunaObjectManager == null) return DefaultResult;
 
 			Vector3 averagePredatorsPosition = faunaObjectManager.GetAveragePredatorsPosition();
 			// Vector3.zero serves as the "no predators" result, so a real average at the world
 			// origin is skipped as well.
-			if (averagePredatorsPosition == Vector3.zero) return null;
+			if (averagePredatorsPosition == Vector3.zero) return DefaultResult;
 
 			_save.Set(averagePredatorsPosition, p_args);
 			return DefaultResult;

@@ -31,7 +31,7 @@ namespace ElleLia.VF.Fauna.Logic
 			if (faunaObjectManager == null)
 			{
 				_save.Set(Vector3.zero, p_args);
-				return null;
+				return DefaultResult;
 			}
 
 			Vector3 position = faunaObjectManager.SpawnPosition;
@@ -43,8 +43,8 @@ namespace ElleLia.VF.Fauna.Logic
 			position.x += (float)radius * offset.x;
 			position.z += (float)radius * offset.y;
 			// Height comes from the active terrain, so the point sits on the ground whatever the
-			// spawn height was.
-			position.y = Terrain.activeTerrain.SampleHeight(position);
+			// spawn height was; the sampled height is relative to the terrain's own position.
+			position.y = Terrain.activeTerrain.SampleHeight(position) + Terrain.activeTerrain.transform.position.y;
 
 			_save.Set(position, p_args);
 			return DefaultResult;

@@ -36,7 +36,7 @@ namespace ElleLia.VF.Fauna.Logic
 			if (fishObjectManager is null)
 			{
 				_save.Set(objectContainer.GameObject.transform.position, p_args);
-				return null;
+				return DefaultResult;
 			}
 
 			FishWaypoint closestWaypoint = fishObjectManager.FishPool.GetClosestWaypoint(objectContainer.GameObject.transform.position);
@@ -48,7 +48,7 @@ namespace ElleLia.VF.Fauna.Logic
 			if (predatorPosition == Vector3.zero || availableWaypoints.Count == 0)
 			{
 				_save.Set(objectContainer.GameObject.transform.position, p_args);
-				return null;
+				return DefaultResult;
 			}
 			var sortedWaypoints = new System.Collections.Generic.List<(FishWaypoint waypoint, float distance)>();
 			foreach (var waypoint in availableWaypoints)

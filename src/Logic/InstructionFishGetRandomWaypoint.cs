@@ -32,7 +32,7 @@ namespace ElleLia.VF.Fauna.Logic
 			{
 				// Zero is saved so later steps see a defined value when there is no fish manager.
 				_save.Set(Vector3.zero, p_args);
-				return null;
+				return DefaultResult;
 			}
 
 			FishWaypoint closestWaypoint = fishObjectManager.FishPool.GetClosestWaypoint(objectContainer.GameObject.transform.position);

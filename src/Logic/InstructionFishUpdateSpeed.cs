@@ -25,11 +25,11 @@ namespace ElleLia.VF.Fauna.Logic
 		protected override Task Run(Args p_args)
 		{
 			IFaunaObjectManager faunaObjectManager = _character.GetContainer(p_args).GetElement<IFaunaObjectManager>();
-			if (faunaObjectManager == null) return null;
+			if (faunaObjectManager == null) return DefaultResult;
 
 			// Only drivers of this type have flee settings; for any other driver the step does
 			// nothing.
-			if (faunaObjectManager.Character.Driver is not UnitDriverFaunaSpeedAnimation driver) return null;
+			if (faunaObjectManager.Character.Driver is not UnitDriverFaunaSpeedAnimation driver) return DefaultResult;
 
 			driver.IsFleeing = _condition.Get(p_args);
 			// The multiplier returns to 1 when not fleeing, so the normal speed comes back.

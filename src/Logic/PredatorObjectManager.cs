@@ -122,8 +122,8 @@ namespace ElleLia.VF.Fauna.Logic
 		}
 
 		/// <summary>
-		/// Returns null while cooling down or when no attack can be picked; otherwise locks in the
-		/// target and attack for the later hit.
+		/// Returns null while cooling down, with no cached target or when no attack can be picked;
+		/// otherwise locks in the target and attack for the later hit.
 		/// </summary>
 		public PredatorAttackData Attack()
 		{
@@ -131,11 +131,10 @@ namespace ElleLia.VF.Fauna.Logic
 				return null;
 
 			var attackData = GetRandomAttack();
-			if (attackData == null)
+			if (attackData == null || _cacheTargets.Count == 0)
 				return null;
 
 			_attackCooldown = _config.AttackCooldown;
-			// Assumes at least one cached target.
 			_cacheTarget = _cacheTargets[0];
 			_cacheAttackData = attackData;
 

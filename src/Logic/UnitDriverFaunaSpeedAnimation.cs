@@ -57,6 +57,7 @@ namespace ElleLia.VF.Fauna.Logic
             }
 
             UpdateTranslation(Character.Motion);
+            Transform.position += m_AddTranslation.Consume();
         }
 
         protected virtual void UpdateTranslation(IUnitMotion motion)
@@ -124,8 +125,7 @@ namespace ElleLia.VF.Fauna.Logic
 
         public override void AddPosition(Vector3 amount)
         {
-            // Additional translation is only collected here; this driver never applies it in its
-            // update.
+            // Additional translation is collected here and applied after the next move.
             m_AddTranslation.Add(amount);
         }
 

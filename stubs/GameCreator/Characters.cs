@@ -112,6 +112,14 @@ namespace GameCreator.Runtime.Characters
         private Vector3 _translation;
 
         public void Add(Vector3 p_amount) => _translation += p_amount;
+
+        /// <summary>The translation added since the last call.</summary>
+        public Vector3 Consume()
+        {
+            var translation = _translation;
+            _translation = Vector3.zero;
+            return translation;
+        }
     }
 
     /// <summary>The forward direction of the character (Self by default).</summary>

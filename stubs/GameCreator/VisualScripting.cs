@@ -14,14 +14,14 @@ namespace GameCreator.Runtime.VisualScripting
 
         protected static Task DefaultResult => Task.CompletedTask;
 
-        /// <summary>Runs the instruction; a null Task counts as done. Its awaits resume inline in Host.Step, as on Unity's main thread.</summary>
+        /// <summary>Runs the instruction; its awaits resume inline in Host.Step, as on Unity's main thread.</summary>
         public Task Schedule(Args p_args)
         {
             var context = System.Threading.SynchronizationContext.Current;
             System.Threading.SynchronizationContext.SetSynchronizationContext(null);
             try
             {
-                return Run(p_args) ?? Task.CompletedTask;
+                return Run(p_args);
             }
             finally
             {

@@ -63,12 +63,12 @@ public struct RaycastHit
     public Transform transform => collider ? collider.transform : null;
 }
 
-/// <summary>A flat terrain at its transform's height.</summary>
+/// <summary>A flat terrain at its transform's height; sampled heights are relative to that position, as in Unity.</summary>
 public class Terrain : Component
 {
     public static Terrain activeTerrain { get; internal set; }
 
-    public float SampleHeight(Vector3 p_worldPosition) => transform.position.y;
+    public float SampleHeight(Vector3 p_worldPosition) => 0f;
 
     private void OnEnable() => activeTerrain = this;
 
