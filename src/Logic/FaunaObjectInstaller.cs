@@ -10,7 +10,7 @@ namespace ElleLia.VF.Fauna.Logic
 
         public override void Install()
         {
-            var faunaObjectManager = new FaunaObjectManager(Container, _config);
+            new FaunaObjectManager(Container, _config);
         }
     }
 }

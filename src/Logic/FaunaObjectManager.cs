@@ -106,7 +106,7 @@ namespace ElleLia.VF.Fauna.Logic
         {
             // Destruction is allowed when nobody subscribed, or when the subscribers' combined
             // result is true.
-            return OnCanBeDestroyed is null || OnCanBeDestroyed.InvokeAllMembers() is var result && result;
+            return OnCanBeDestroyed is null || OnCanBeDestroyed.InvokeAllMembers();
         }
         public void SetTickTime(float p_tickTime)
         {
