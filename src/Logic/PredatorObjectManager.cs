@@ -178,10 +178,10 @@ namespace ElleLia.VF.Fauna.Logic
 			if (_cacheTarget == null || _cacheAttackData == null)
 				return;
 
-			var ownPosition = Container.GameObject.transform;
-			var targetPosition = _cacheTarget.Container.GameObject.transform;
+			var ownTransform = Container.GameObject.transform;
+			var targetTransform = _cacheTarget.Container.GameObject.transform;
 
-			if (!MathUtils.IsInsideCone(ownPosition, targetPosition, _combatRangeParameter, _combatConeParameter))
+			if (!MathUtils.IsInsideCone(ownTransform, targetTransform, _combatRangeParameter, _combatConeParameter))
 				return;
 
 			_cacheTarget.Hit(new HitArgs(Container, _cacheAttackData.Damage));

@@ -77,8 +77,8 @@ namespace ElleLia.VF.Fauna.Logic
             {
                 // The distance is floored at 0.01 to avoid dividing by zero when the target is
                 // reached. Example: starting 10 away with 4 left evaluates the curve at 0.6.
-                var currentTime = Mathf.Max(0.01f, m_OriginDistance);
-                speedMultiplier = m_SpeedCurve.Evaluate(1f - distanceToTarget / currentTime);
+                var originDistance = Mathf.Max(0.01f, m_OriginDistance);
+                speedMultiplier = m_SpeedCurve.Evaluate(1f - distanceToTarget / originDistance);
             }
 
             // The curve or multiplier output is used directly as speed in units per second, with

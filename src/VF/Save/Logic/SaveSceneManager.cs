@@ -35,14 +35,14 @@ namespace ElleLia.VF.Save.Logic
                 var transform = container.GameObject.transform;
                 if (installer.Prefab != null && installer.SaveObject)
                 {
-                    var (p, r) = (transform.localPosition, transform.localRotation);
+                    var (position, rotation) = (transform.localPosition, transform.localRotation);
                     data.Objects.Add(new SavedObjectData
                     {
                         Prefab = installer.Prefab.name,
-                        Parent = transform.parent != null && transform.parent.TryGetComponent(out ObjectInstaller parent)
-                            ? parent.ObjectContainer.Guid : Guid.Empty,
-                        Position = new[] { p.x, p.y, p.z },
-                        Rotation = new[] { r.x, r.y, r.z, r.w },
+                        Parent = transform.parent != null && transform.parent.TryGetComponent(out ObjectInstaller parentInstaller)
+                            ? parentInstaller.ObjectContainer.Guid : Guid.Empty,
+                        Position = new[] { position.x, position.y, position.z },
+                        Rotation = new[] { rotation.x, rotation.y, rotation.z, rotation.w },
                         Guid = container.Guid
                     });
                 }
@@ -74,11 +74,12 @@ namespace ElleLia.VF.Save.Logic
             var guidManager = Container.GetElement<IGuidSceneManager>(true);
             foreach (var saved in data.Objects)
             {
-                var (p, r) = (saved.Position, saved.Rotation);
+                var (position, rotation) = (saved.Position, saved.Rotation);
                 var prefab = _config.Prefabs.First(x => x.name == saved.Prefab);
                 var parent = guidManager.ResolveGuid(saved.Parent)?.GameObject.transform;
                 Container.InstantiatePrefab(prefab, parent, saved.Guid).transform
-                    .SetLocalPositionAndRotation(new Vector3(p[0], p[1], p[2]), new Quaternion(r[0], r[1], r[2], r[3]));
+                    .SetLocalPositionAndRotation(new Vector3(position[0], position[1], position[2]),
+                        new Quaternion(rotation[0], rotation[1], rotation[2], rotation[3]));
             }
 
             // Over a copy: loading spawns objects.
