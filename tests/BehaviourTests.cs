@@ -29,36 +29,36 @@ namespace ElleLia.Tests
             return p_scene.Root.InstantiatePrefabForComponent<Transform>(p_prefab, p_position, Quaternion.Euler(0, p_yaw, 0), null).gameObject;
         }
 
-        private static T M<T>(GameObject p_gameObject) => Container(p_gameObject).GetElement<T>();
+        private static T Element<T>(GameObject p_gameObject) => Container(p_gameObject).GetElement<T>();
 
-        private static T F<T>(object p_object, string p_name)
+        private static T Field<T>(object p_object, string p_name)
         {
             return (T)p_object.GetType().GetField(p_name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(p_object);
         }
 
-        private static bool Has(GameObject p_gameObject) => new ConditionFaunaHasPredatorsInRange().Check(new Args(p_gameObject));
+        private static bool HasPredators(GameObject p_gameObject) => new ConditionFaunaHasPredatorsInRange().Check(new Args(p_gameObject));
 
         private static void Near(Vector3 p_expected, Vector3 p_actual, float p_tolerance = 0.001f)
         {
             Assert.True(Vector3.Distance(p_expected, p_actual) < p_tolerance, $"{p_expected} != {p_actual}");
         }
 
-        // Job 5: sight cone and range, hearing, a remembered attacker, an unfeared species.
+        // Sight cone and range, hearing, a remembered attacker, an unfeared species.
         [Fact]
         public void FaunaNoticesPredators()
         {
             var scene = Build();
             var deer = Spawn(scene, scene.DeerPrefab, new Vector3(0, 0, 5));
-            var fauna = M<FaunaObjectManager>(deer);
+            var fauna = Element<FaunaObjectManager>(deer);
             scene.Wolf.transform.position = new Vector3(0, 0, -5);
             Step(0.5f);
             Assert.Equal(0, fauna.PredatorsCount);
-            Assert.False(Has(deer));
+            Assert.False(HasPredators(deer));
 
-            M<ITarget>(deer).Hit(new HitArgs(Container(scene.Wolf), 1));
+            Element<ITarget>(deer).Hit(new HitArgs(Container(scene.Wolf), 1));
             Step(0.5f);
             Assert.Equal(1, fauna.PredatorsCount);
-            Assert.True(Has(deer));
+            Assert.True(HasPredators(deer));
             Step(9.2f);
             Assert.Equal(1, fauna.PredatorsCount);
             Step(0.8f);
@@ -93,11 +93,11 @@ namespace ElleLia.Tests
             var deer2 = Spawn(scene, scene.DeerPrefab, new Vector3(10, 0, 0));
             scene.Wolf.transform.position = new Vector3(10, 0, 4);
             Step(0.5f);
-            Assert.Equal(1, M<FaunaObjectManager>(deer2).PredatorsCount);
-            Assert.Equal(0, M<FaunaObjectManager>(fish).PredatorsCount);
+            Assert.Equal(1, Element<FaunaObjectManager>(deer2).PredatorsCount);
+            Assert.Equal(0, Element<FaunaObjectManager>(fish).PredatorsCount);
         }
 
-        // Job 6: the flee direction points away on the ground plane; the flee lasts its time; the mean of the predators.
+        // The flee direction points away on the ground plane; the flee lasts its time; the mean of the predators.
         [Fact]
         public void FaunaFleesFromPredators()
         {
@@ -131,7 +131,7 @@ namespace ElleLia.Tests
             Near(Vector3.zero, direction.Get(new Args(deer)));
         }
 
-        // Job 7: random points stay within the radius of the spawn position, on the raised terrain; the spawn is retaken on enable.
+        // Random points stay within the radius of the spawn position, on the raised terrain; the spawn is retaken on enable.
         [Fact]
         public void FaunaWandersAroundSpawn()
         {
@@ -154,7 +154,7 @@ namespace ElleLia.Tests
             Assert.Equal(new Vector3(20, 0, 20), spawnPosition.Get(new Args(deer)));
         }
 
-        // Error path: instructions on an object with no fauna or fish manager write zero or its own position, and finish.
+        // Error path: instructions on an object with no fauna or fish manager write zero, its own position or nothing, and finish.
         [Fact]
         public async System.Threading.Tasks.Task InstructionsWithoutManagerWriteDefaults()
         {
@@ -178,7 +178,7 @@ namespace ElleLia.Tests
             await Run(new InstructionFishUpdateSpeed(), player);
         }
 
-        // Job 8: a killed deer reads dead and stops its processor and navigation, unless its config says otherwise.
+        // A killed deer reads dead and stops its processor and navigation, unless its config says otherwise.
         [Fact]
         public void AnimalDies()
         {
@@ -186,19 +186,19 @@ namespace ElleLia.Tests
             var deer = Spawn(scene, scene.DeerPrefab, new Vector3(0, 0, 20));
             var dead = new ConditionFaunaIsDead();
             Assert.False(dead.Check(new Args(deer)));
-            M<ITarget>(deer).Hit(new HitArgs(scene.PlayerContainer, 100));
+            Element<ITarget>(deer).Hit(new HitArgs(scene.PlayerContainer, 100));
             Assert.True(dead.Check(new Args(deer)));
             Assert.False(deer.GetComponent<Processor>().enabled);
             Assert.False(deer.GetComponent<NavMeshAgent>().enabled);
 
             Set(scene.DeerConfig, "_disableProcessorOnDeath", false);
             var other = Spawn(scene, scene.DeerPrefab, new Vector3(0, 0, 30));
-            M<ITarget>(other).Hit(new HitArgs(scene.PlayerContainer, 100));
+            Element<ITarget>(other).Hit(new HitArgs(scene.PlayerContainer, 100));
             Assert.True(dead.Check(new Args(other)));
             Assert.True(other.GetComponent<Processor>().enabled && other.GetComponent<NavMeshAgent>().enabled);
         }
 
-        // Job 9: the wolf lists the live player and gives its GameObject and the yaw to it; none: null and identity.
+        // The wolf lists the live player and gives its GameObject and the yaw to it; none: null and identity.
         [Fact]
         public void PredatorHunts()
         {
@@ -222,14 +222,14 @@ namespace ElleLia.Tests
             Assert.Equal(Quaternion.identity, yaw.Get(new Args(wolf)));
         }
 
-        // Job 10: with no target the attack does nothing; it runs its actions; the bite event damages the target in the cone; no attack during the cooldown.
+        // With no target the attack does nothing; it runs its actions; the bite event damages the target in the cone; no attack during the cooldown.
         [Fact]
         public void PredatorAttacks()
         {
             var scene = Build();
             var wolf = scene.Wolf;
-            var player = scene.PlayerContainer.GetElement<ITarget>();
-            var bite = wolf.GetComponentInChildren<AnimatorEventsHandler>();
+            var playerTarget = scene.PlayerContainer.GetElement<ITarget>();
+            var animatorEvents = wolf.GetComponentInChildren<AnimatorEventsHandler>();
             Assert.True(Run(new InstructionPredatorAttack(), wolf).IsCompletedSuccessfully);
             scene.Player.transform.position = wolf.transform.position + new Vector3(0, 0, 2);
             Step(0.3f);
@@ -238,9 +238,9 @@ namespace ElleLia.Tests
                 new List<Instruction> { Set(new InstructionPredatorGetTargetGameObject(), "_save", save) });
             Run(new InstructionPredatorAttack(), wolf);
             Assert.Same(scene.Player, save.Get(null));
-            Assert.True(player.HasMaxHP);
-            bite.OnAnimatorEvent("Bite");
-            Assert.Equal(80f, F<float>(player, "_hp"));
+            Assert.True(playerTarget.HasMaxHP);
+            animatorEvents.OnAnimatorEvent("Bite");
+            Assert.Equal(80f, Field<float>(playerTarget, "_hp"));
 
             save.Set((GameObject)null, null);
             Step(1);
@@ -248,43 +248,43 @@ namespace ElleLia.Tests
             Assert.Null(save.Get(null));
         }
 
-        // Job 10 rules: other events, a target outside the cone and a late event do nothing; zero weights give no attack.
+        // Other events, a target outside the cone and a late event do nothing; zero weights give no attack.
         [Fact]
         public void PredatorHitRules()
         {
             var scene = Build();
             var wolf = scene.Wolf;
-            var player = scene.PlayerContainer.GetElement<ITarget>();
-            var bite = wolf.GetComponentInChildren<AnimatorEventsHandler>();
+            var playerTarget = scene.PlayerContainer.GetElement<ITarget>();
+            var animatorEvents = wolf.GetComponentInChildren<AnimatorEventsHandler>();
             scene.Player.transform.position = wolf.transform.position + new Vector3(0, 0, 2);
             Step(0.3f);
             Run(new InstructionPredatorAttack(), wolf);
-            bite.OnAnimatorEvent("Step");
-            Assert.True(player.HasMaxHP);
+            animatorEvents.OnAnimatorEvent("Step");
+            Assert.True(playerTarget.HasMaxHP);
             scene.Player.transform.position = wolf.transform.position + new Vector3(2, 0, 0.5f);
-            bite.OnAnimatorEvent("Bite");
-            Assert.True(player.HasMaxHP);
+            animatorEvents.OnAnimatorEvent("Bite");
+            Assert.True(playerTarget.HasMaxHP);
             scene.Player.transform.position = wolf.transform.position + new Vector3(0, 0, 2);
             Step(2.1f);
-            bite.OnAnimatorEvent("Bite");
-            Assert.True(player.HasMaxHP);
+            animatorEvents.OnAnimatorEvent("Bite");
+            Assert.True(playerTarget.HasMaxHP);
 
             Set(wolf.GetComponentInChildren<PredatorAttackData>(), "_chanceWeight", 0f);
             Run(new InstructionPredatorAttack(), wolf);
-            bite.OnAnimatorEvent("Bite");
-            Assert.True(player.HasMaxHP);
+            animatorEvents.OnAnimatorEvent("Bite");
+            Assert.True(playerTarget.HasMaxHP);
         }
 
-        // Job 11: the player is a predator to fauna while enabled and a target to predators while alive.
+        // The player is a predator to fauna while enabled and a target to predators while alive.
         [Fact]
         public void PlayerIsPredatorAndTarget()
         {
             var scene = Build();
             var deer = Spawn(scene, scene.DeerPrefab, new Vector3(0, 0, 5), 180);
             Step(0.5f);
-            Assert.Equal(1, M<FaunaObjectManager>(deer).PredatorsCount);
+            Assert.Equal(1, Element<FaunaObjectManager>(deer).PredatorsCount);
 
-            var wolf = M<PredatorObjectManager>(scene.Wolf);
+            var wolf = Element<PredatorObjectManager>(scene.Wolf);
             scene.Wolf.transform.position = new Vector3(0, 0, -10);
             Step(0.3f);
             Assert.Same(scene.Player, wolf.CacheTargets[0].Container.GameObject);
@@ -295,34 +295,34 @@ namespace ElleLia.Tests
 
             scene.Player.SetActive(false);
             Step(0.5f);
-            Assert.Equal(0, M<FaunaObjectManager>(deer).PredatorsCount);
+            Assert.Equal(0, Element<FaunaObjectManager>(deer).PredatorsCount);
         }
 
-        // Job 12: near and far configs set the tick time and the searches of a deer, a fish and the wolf; an object with no fauna manager is left alone.
+        // Near and far configs set the tick time and the searches of a deer, a fish and the wolf; an object with no fauna manager is left alone.
         [Fact]
         public void AiOptimizationByDistance()
         {
             var scene = Build();
-            var configs = F<OptimizationSceneConfigSO>(scene.Get<IOptimizationSceneManager>(), "_config");
+            var sceneConfig = Field<OptimizationSceneConfigSO>(scene.Get<IOptimizationSceneManager>(), "_config");
             var farFish = Asset<FishAiOptimizationConfigSO>("_distance", 60f);
             farFish.FaunaTicksPerSecond = 2;
-            Set(configs, "_configs", configs.Configs.Append(farFish).ToArray());
+            Set(sceneConfig, "_configs", sceneConfig.Configs.Append(farFish).ToArray());
             var deer = Spawn(scene, scene.DeerPrefab, new Vector3(0, 0, 5), 180);
             var fish = Spawn(scene, scene.FishPrefab, new Vector3(0, 0, 10));
-            var deerFauna = M<FaunaObjectManager>(deer);
-            var wolf = M<PredatorObjectManager>(scene.Wolf);
+            var deerFauna = Element<FaunaObjectManager>(deer);
+            var wolf = Element<PredatorObjectManager>(scene.Wolf);
             scene.Player.transform.position = new Vector3(-30, 0, 8);
             Step(0.5f);
-            Assert.Equal(0.25f, F<float>(deerFauna, "_tickTime"));
-            Assert.Equal(0.25f, F<float>(M<FaunaObjectManager>(fish), "_tickTime"));
-            Assert.Equal(0.25f, F<float>(M<FaunaObjectManager>(scene.Wolf), "_tickTime"));
+            Assert.Equal(0.25f, Field<float>(deerFauna, "_tickTime"));
+            Assert.Equal(0.25f, Field<float>(Element<FaunaObjectManager>(fish), "_tickTime"));
+            Assert.Equal(0.25f, Field<float>(Element<FaunaObjectManager>(scene.Wolf), "_tickTime"));
             Assert.True(deerFauna.EnableSearchForPredators && wolf.EnableSearchForTargets);
 
             deer.transform.position = fish.transform.position = scene.Wolf.transform.position = new Vector3(0, 0, 100);
             Step(0.2f);
-            Assert.Equal(1f, F<float>(deerFauna, "_tickTime"));
-            Assert.Equal(0.5f, F<float>(M<FaunaObjectManager>(fish), "_tickTime"));
-            Assert.Equal(1f, F<float>(M<FaunaObjectManager>(scene.Wolf), "_tickTime"));
+            Assert.Equal(1f, Field<float>(deerFauna, "_tickTime"));
+            Assert.Equal(0.5f, Field<float>(Element<FaunaObjectManager>(fish), "_tickTime"));
+            Assert.Equal(1f, Field<float>(Element<FaunaObjectManager>(scene.Wolf), "_tickTime"));
             Assert.False(deerFauna.EnableSearchForPredators || wolf.EnableSearchForTargets);
 
             var bare = Place("Bare", Vector3.zero, "6f1d3c1e-0000-4000-8000-000000000050");
@@ -330,7 +330,7 @@ namespace ElleLia.Tests
             bare.SetActive(true);
         }
 
-        // Job 13: 20 birds show 20 at a curve value of 1 from the start; at 0.5 they show 10 with no config and 8 with a multiplier of 0.8.
+        // 20 birds show 20 at a curve value of 1 from the start; at 0.5 they show 10 with no config and 8 with a multiplier of 0.8.
         [Fact]
         public void FlockSizeFollowsTimeAndDistance()
         {
@@ -349,7 +349,7 @@ namespace ElleLia.Tests
             Assert.Equal(10, scene.Flock.transform.childCount);
         }
 
-        // Job 15: waypoints from the pool's connections, the farthest flee waypoint at the fish's depth, flee speed, depth, the driver.
+        // Waypoints from the pool's connections, the farthest flee waypoint at the fish's depth, flee speed, depth, the driver.
         [Fact]
         public void FishSwims()
         {

@@ -247,7 +247,7 @@ namespace ElleLia.Tests
             Assert.True(Unlocked);
         }
 
-        // Deer HP are not saved, so the loaded deer gets back the HP of its saved spear hit.
+        // The loaded deer keeps the HP of its saved spear hit, so one more hit kills it.
         [Fact]
         public void Achievement_ObservedDeerSurvivesSaveAndLoadAndMissingGuidIsSkipped()
         {
@@ -268,7 +268,6 @@ namespace ElleLia.Tests
             File.Delete(path);
             Assert.Contains($"Error: Failed to load fauna container with Guid {gone}", errors);
             var loaded = _scene.Get<IGuidSceneManager>().ResolveGuid(kept).GetElement<TargetObjectManager>();
-            FaunaScene.Set(loaded, "_hp", 50f);
             Attacker.Attack(loaded);
             Assert.True(loaded.IsDead);
             Assert.True(Unlocked);

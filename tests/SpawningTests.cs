@@ -42,7 +42,7 @@ namespace ElleLia.Tests
         private static float FishTimer(FaunaScene p_scene) => RegisterController.Save(FaunaScene.Container(p_scene.FishSpawner)
             .GetElement<ISavableObjectManager>().Save).Registers.Values.Single().Values[0].GetSingle();
 
-        /// <summary>Job 1: an enabled animal is listed once, raises the added event, is ticked every frame; destroying removes it.</summary>
+        /// <summary>An enabled animal is listed once, raises the added event, is ticked every frame; destroying removes it.</summary>
         [Fact]
         public void FaunaSceneManager_ListsTicksAndRemovesAnimal()
         {
@@ -71,7 +71,7 @@ namespace ElleLia.Tests
             FaunaScene.Step(0.5f);
         }
 
-        /// <summary>Job 2: Tuesday spawns two deer from three spawners of limit 2; Monday and Wednesday nothing; next Tuesday removes the dead deer and refills the herd.</summary>
+        /// <summary>Tuesday spawns two deer from three spawners of limit 2; Monday and Wednesday nothing; next Tuesday removes the dead deer and refills the herd.</summary>
         [Fact]
         public void ActivationDay_SpawnsUpToLimitOnlyOnActivationDays()
         {
@@ -113,7 +113,7 @@ namespace ElleLia.Tests
             Assert.Equal(2, Living(scene));
         }
 
-        /// <summary>Job 3: a settled construction in reach blocks the spawner, which Tuesday skips; a Placing one blocks once settled.</summary>
+        /// <summary>A settled construction in reach blocks the spawner, which Tuesday skips; a Placing one blocks once settled.</summary>
         [Fact]
         public void Construction_BlocksSpawnerInReach()
         {
@@ -149,7 +149,7 @@ namespace ElleLia.Tests
             Assert.False(spawner.IsBlocked);
         }
 
-        /// <summary>Job 4: spawners saved with their deer, loaded into a fresh scene, link the re-created deer, dead or wounded as saved.</summary>
+        /// <summary>Spawners saved with their deer, loaded into a fresh scene, link the re-created deer, dead or wounded as saved.</summary>
         [Fact]
         public void SpawnerLink_RestoredOnLoad()
         {
@@ -201,14 +201,18 @@ namespace ElleLia.Tests
             var errors = 0;
             Application.LogCallback log = (_, _, type) => errors += type == LogType.Error ? 1 : 0;
             Application.logMessageReceived += log;
-            var flock = FaunaScene.Container(scene.Flock).Guid;
-            RegisterController.Run(RegisterController.Save(x => { x.SetValue(0, true); x.SetValue(1, flock); }), manager.Load);
+            var flockGuid = FaunaScene.Container(scene.Flock).Guid;
+            RegisterController.Run(RegisterController.Save(x =>
+            {
+                x.SetValue((uint)FaunaSpawnerObjectSaveKeys.TargetSpawned, true);
+                x.SetValue((uint)FaunaSpawnerObjectSaveKeys.LinkedFauna, flockGuid);
+            }), manager.Load);
             Application.logMessageReceived -= log;
             Assert.Equal(1, errors);
             Assert.Null(manager.FaunaContainer);
         }
 
-        /// <summary>Job 14: a completed interval spawns fish at the pool's waypoints; save and load keep the count and the timer.</summary>
+        /// <summary>A completed interval spawns fish at the pool's waypoints; save and load keep the count and the timer.</summary>
         [Fact]
         public void FishSpawner_SpawnsAtWaypoints_SaveKeepsCountAndTimer()
         {
