@@ -63,7 +63,7 @@ namespace ElleLia.Example
         public ItemSchemeSO Spear, Fish;
         public ItemCategorySO SpearCategory;
         public TakingFishFromSpearNoteSO Note;
-        public OptimizationConfigSO FarFauna, Flocks;
+        public OptimizationConfigSO FarFauna, FlockOptimization;
 
         /// <summary>
         /// The session starts on Monday 08:00; the game clock runs one game hour per second.
@@ -144,8 +144,7 @@ namespace ElleLia.Example
 
         private static GameObject Animal(GameObject p_gameObject, FaunaObjectConfigSO p_config, FaunaSensesObjectConfigSO p_senses, float p_hp)
         {
-            var driver = Set(new UnitDriverFaunaSpeedAnimation(), "m_SpeedCurve", AnimationCurve.Linear(0, 1, 1, 1));
-            Add<Character>(p_gameObject, "_driver", driver);
+            Add<Character>(p_gameObject, "_driver", Set(new UnitDriverFaunaSpeedAnimation(), "m_SpeedCurve", AnimationCurve.Linear(0, 1, 1, 1)));
             Add<Processor>(p_gameObject);
             Add<NavMeshAgent>(p_gameObject);
             Add<Animator>(Child(p_gameObject, "Model"));
@@ -197,7 +196,7 @@ namespace ElleLia.Example
             Fish = Asset<ItemSchemeSO>("_elementID", 0x00_05_00_02u, "_data", Set(new ItemData(), "_name", "Trout"), "_category", Asset<ItemCategorySO>());
             Note = Asset<TakingFishFromSpearNoteSO>("_format", "Hold {0} to take the fish off the spear");
             FarFauna = Optimization<FaunaAiOptimizationConfigSO>(60, 1, true);
-            Flocks = Optimization<FlockOptimizationConfigSO>(60, 0.8f, false);
+            FlockOptimization = Optimization<FlockOptimizationConfigSO>(60, 0.8f, false);
             var hunt = Asset<KillFaunaWithItemAchievementSchemeSO>("_itemScheme", Spear, "_faunaConfig", DeerConfig);
             hunt.name = "Deer hunter";
             var databases = new DatabaseSO[]
@@ -239,7 +238,7 @@ namespace ElleLia.Example
                     Optimization<FaunaAiOptimizationConfigSO>(0, 4, false), FarFauna,
                     Optimization<FishAiOptimizationConfigSO>(0, 4, false),
                     Optimization<PredatorAiOptimizationConfigSO>(0, 4, false), Optimization<PredatorAiOptimizationConfigSO>(60, 1, true),
-                    Flocks
+                    FlockOptimization
                 })),
                 Asset<AchievementsSceneInstaller>("_config", Asset<AchievementsSceneConfigSO>("_schemes", new AchievementSchemeSO[] { hunt })),
                 Asset<DetectionSceneInstaller>(),
