@@ -29,9 +29,11 @@ namespace ElleLia.VF.Fauna.Logic
 			base.OptimizationChangedHandler(p_config);
 
 			// FaunaTicksPerSecond 4 gives a tick time of 0.25 seconds.
-			_faunaObjectManager?.SetTickTime(1 / p_config.FaunaTicksPerSecond);
 			if (_faunaObjectManager != null)
+			{
+				_faunaObjectManager.SetTickTime(1 / p_config.FaunaTicksPerSecond);
 				_faunaObjectManager.EnableSearchForPredators = !p_config.DisableSearchingForPredators;
+			}
 		}
 	}
 }

@@ -30,9 +30,11 @@ namespace ElleLia.VF.Fauna.Logic
 		{
 			base.OptimizationChangedHandler(p_config);
 
-			_faunaObjectManager?.SetTickTime(1 / p_config.FaunaTicksPerSecond);
 			if (_faunaObjectManager != null)
+			{
+				_faunaObjectManager.SetTickTime(1 / p_config.FaunaTicksPerSecond);
 				_faunaObjectManager.EnableSearchForPredators = !p_config.DisableSearchingForPredators;
+			}
 			_predatorObjectManager.EnableSearchForTargets = !p_config.DisableSearchingForTargers;
 		}
 	}
